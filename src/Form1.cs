@@ -596,6 +596,7 @@ namespace Mapper
             this.axMap1.OcxState = ((System.Windows.Forms.AxHost.State)(resources.GetObject("axMap1.OcxState")));
             this.axMap1.Size = new System.Drawing.Size(812, 516);
             this.axMap1.TabIndex = 3;
+            this.axMap1.SelectBoxFinal += new AxMapWinGIS._DMapEvents_SelectBoxFinalEventHandler(this.axMap1_SelectBoxFinal);
             // 
             // openFileDialog1
             // 
@@ -861,8 +862,8 @@ namespace Mapper
             //here we will formulate the mathematics
             //based on the selected polygon
             List<AAdjacency> parentadjList = new List<AAdjacency>();
-            StreamReader file11 = new StreamReader ("c:/temp/MyWork/Mapper/Mapper/data/AdjList.prn");
-            StreamReader file12 = new StreamReader("c:/temp/MyWork/Mapper/Mapper/data/Distances.prn");
+            StreamReader file11 = new StreamReader ("data/AdjList.prn");
+            StreamReader file12 = new StreamReader("data/Distances.prn");
             polyglist.Clear();
             
 
@@ -1026,7 +1027,7 @@ namespace Mapper
 
                 // This file is rewritten on every source pass and holds all rows only after the
                 // last pass; the solver runs once, after the loop.
-                StreamWriter file1 = new StreamWriter("c:/temp/MyWork/Mapper/sranda/pito.tsp");
+                StreamWriter file1 = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/pito.tsp");
                 file1.WriteLine("NAME : blabla");
                 file1.WriteLine("TYPE : TSP");
                 file1.WriteLine("DIMENSION : " + polyglist.Count);
@@ -1043,7 +1044,7 @@ namespace Mapper
                 file1.Close();
             }
 
-                Process pr = Process.Start("c:/temp/MyWork/Mapper/sranda/concorde.exe", " -o c:/temp/MyWork/Mapper/sranda/pito.sol -x -f c:/temp/MyWork/Mapper/sranda/pito.tsp");
+                Process pr = Process.Start("concorde.exe", " -o \"" + Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/pito.sol\"" + " -x -f \"" + Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/pito.tsp\"");
                 pr.WaitForExit();
 
                 if (axMap1.NumLayers > 2)
@@ -1056,7 +1057,7 @@ namespace Mapper
                 //then read the solution file 
                 List<int> solorder = new List<int>();
                 double distance = 0;
-                StreamReader route = new StreamReader("c:/temp/MyWork/Mapper/sranda/pito.sol");
+                StreamReader route = new StreamReader(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/pito.sol");
                 route.ReadLine();
                 while (!route.EndOfStream)
                 {
@@ -1197,7 +1198,7 @@ namespace Mapper
                 {
                     worklist[n].ORDER_ID = n;
                 }
-                StreamWriter file11 = new StreamWriter("c:/temp/MyWork/Mapper/sranda/pito.tsp");
+                StreamWriter file11 = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/pito.tsp");
                 file11.WriteLine("NAME : blabla");
                 file11.WriteLine("TYPE : TSP");
                 file11.WriteLine("DIMENSION : " + worklist.Count);
@@ -1213,7 +1214,7 @@ namespace Mapper
                 //first issue solution files, then execute concorde then read 
                 //the solution file
 
-                Process pr = Process.Start("c:/temp/MyWork/Mapper/sranda/concorde.exe", " -o c:/temp/MyWork/Mapper/sranda/pito.sol -x -f c:/temp/MyWork/Mapper/sranda/pito.tsp");
+                Process pr = Process.Start("concorde.exe", " -o \"" + Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/pito.sol\"" + " -x -f \"" + Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/pito.tsp\"");
                 pr.WaitForExit();
 
                 if (axMap1.NumLayers > 2)
@@ -1226,7 +1227,7 @@ namespace Mapper
                 //then read the solution file 
                 List<int> solorder = new List<int>();
                 double distance = 0;
-                StreamReader route = new StreamReader("c:/temp/MyWork/Mapper/sranda/pito.sol");
+                StreamReader route = new StreamReader(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/pito.sol");
                 route.ReadLine();
                 while (!route.EndOfStream)
                 {
@@ -1337,7 +1338,7 @@ namespace Mapper
                 ds.Clear();
                 if (WithDiagram)
                 {
-                    ds = TextToDataSet.Convert("Data/Values.prn", "MyNewTable", ",");
+                    ds = TextToDataSet.Convert("data/Values.prn", "MyNewTable", ",");
                 }
                 else
                 {
@@ -1383,8 +1384,8 @@ namespace Mapper
                 newconstraint = newconstraint + " =  " + Convert.ToString(Number)+ Environment.NewLine; 
                 constr++;
                 //file in which we store the variables
-                string fileaa = "c:/temp/MyWork/Mapper/Mapper/Data/AdjList.prn";
-                string fileab = "c:/temp/MyWork/Mapper/Mapper/Data/Distances.prn";
+                string fileaa = "data/AdjList.prn";
+                string fileab = "data/Distances.prn";
                 List<string> conlist = new List<string>();
                 List<string> conlist1 = new List<string>();
                 StreamReader fileint1 = new StreamReader(fileab);
@@ -1841,10 +1842,8 @@ namespace Mapper
                 double plea = 0;
                 #region Distances
                 List<AAdjacency> parentadjList = new List<AAdjacency>();
-                // Arc distances come from these absolute paths, not from the files under data used
-                // by RunAshiFromTo.
-                StreamReader file11 = new StreamReader("c:/temp/MyWork/Mapper/Mapper/data/AdjList.prn");
-                StreamReader file12 = new StreamReader("c:/temp/MyWork/Mapper/Mapper/data/Distances.prn");
+                StreamReader file11 = new StreamReader("data/AdjList.prn");
+                StreamReader file12 = new StreamReader("data/Distances.prn");
                 polyglist.Clear();
 
                 while (!file11.EndOfStream)
