@@ -54,7 +54,7 @@ namespace Mapper.Tests
         [Fact]
         public void ImportSolutionDrawsTheTourAndReportsIt()
         {
-            string file = FormRunner.Home + "import.sol";
+            string file = Path.Combine(Path.GetTempPath(), "import.sol");
             File.WriteAllLines(file, new[] { "# Objective value = 17.28", "x221 1", "x229 1", "x254 1", "U_198 0", "U_254 3", "U_221 1", "U_229 2" });
             Shapefile centroids = null, tour = null;
             List<string> messages = FormRunner.Run(form =>
