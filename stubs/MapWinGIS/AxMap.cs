@@ -178,8 +178,7 @@ namespace AxMapWinGIS
         {
             base.OnMouseMove(e);
             if (dragStart == null) return;
-            System.Drawing.Point start = dragStart.Value;
-            dragBox = Rectangle.FromLTRB(Math.Min(start.X, e.X), Math.Min(start.Y, e.Y), Math.Max(start.X, e.X), Math.Max(start.Y, e.Y));
+            StretchBox(e.Location);
             Invalidate();
         }
 
@@ -187,11 +186,17 @@ namespace AxMapWinGIS
         {
             base.OnMouseUp(e);
             if (dragStart == null || e.Button != MouseButtons.Left) return;
-            OnMouseMove(e);
+            StretchBox(e.Location);
             dragStart = null;
             Invalidate();
             if (SendSelectBoxFinal)
                 SelectBoxFinal?.Invoke(this, new _DMapEvents_SelectBoxFinalEvent(dragBox.Left, dragBox.Right, dragBox.Bottom, dragBox.Top));
+        }
+
+        private void StretchBox(System.Drawing.Point to)
+        {
+            System.Drawing.Point start = dragStart.Value;
+            dragBox = Rectangle.FromLTRB(Math.Min(start.X, to.X), Math.Min(start.Y, to.Y), Math.Max(start.X, to.X), Math.Max(start.Y, to.Y));
         }
     }
 }

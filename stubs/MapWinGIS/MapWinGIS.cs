@@ -79,6 +79,15 @@ namespace MapWinGIS
             return ToGeometry().Distance(shape.ToGeometry());
         }
 
+        /// <summary>The box around the shape's points.</summary>
+        internal Envelope Bounds()
+        {
+            var bounds = new Envelope();
+            foreach (Point p in Points)
+                bounds.ExpandToInclude(p.x, p.y);
+            return bounds;
+        }
+
         internal Geometry ToGeometry()
         {
             var factory = GeometryFactory.Default;
@@ -284,7 +293,7 @@ namespace MapWinGIS
             Envelope box = boundBox.Box.Copy();
             box.ExpandBy(tolerance);
             int[] hits = Enumerable.Range(0, Records.Count)
-                .Where(i => box.Intersects(Records[i].Shape.ToGeometry().EnvelopeInternal)).ToArray();
+                .Where(i => box.Intersects(Records[i].Shape.Bounds())).ToArray();
             if (hits.Length == 0) return false;
             result = hits;
             return true;
@@ -294,7 +303,7 @@ namespace MapWinGIS
         {
             var extent = new Envelope();
             foreach (Record record in Records)
-                extent.ExpandToInclude(record.Shape.ToGeometry().EnvelopeInternal);
+                extent.ExpandToInclude(record.Shape.Bounds());
             return extent;
         }
 
