@@ -45,25 +45,18 @@ namespace Mapper.Tests
                 tour = map.get_Shapefile(2);
             }, dialog => sums.Add(File.ReadLines(FormRunner.Home + "pito.sol").Skip(1).Sum(l => double.Parse(l.Split(' ')[2])).ToString()));
 
-            var nodes = new HashSet<(double, double)> { Point(centroids.get_Shape(0), 0) };
+            var nodes = new HashSet<(double, double)> { FormRunner.Point(centroids.get_Shape(0), 0) };
             for (int i = 0; i < centroids.NumShapes; i++)
-                if (centroids.get_CellValue(11, i).ToString() == "9") nodes.Add(Point(centroids.get_Shape(i), 0));
+                if (centroids.get_CellValue(11, i).ToString() == "9") nodes.Add(FormRunner.Point(centroids.get_Shape(i), 0));
             Assert.Equal(oneLeftOut ? nodes.Count - 1 : 1, messages.Count);
             Assert.Equal(sums, messages);
             Assert.Equal(oneLeftOut ? nodes.Count - 2 : nodes.Count - 1, tour.NumShapes);
             for (int i = 0; i < tour.NumShapes; i++)
             {
-                Assert.Contains(Point(tour.get_Shape(i), 0), nodes);
-                Assert.Contains(Point(tour.get_Shape(i), 1), nodes);
-                if (i > 0) Assert.Equal(Point(tour.get_Shape(i - 1), 1), Point(tour.get_Shape(i), 0));
+                Assert.Contains(FormRunner.Point(tour.get_Shape(i), 0), nodes);
+                Assert.Contains(FormRunner.Point(tour.get_Shape(i), 1), nodes);
+                if (i > 0) Assert.Equal(FormRunner.Point(tour.get_Shape(i - 1), 1), FormRunner.Point(tour.get_Shape(i), 0));
             }
-        }
-
-        internal static (double, double) Point(Shape shape, int index)
-        {
-            double x = 0, y = 0;
-            shape.get_XY(index, ref x, ref y);
-            return (x, y);
         }
     }
 }

@@ -87,5 +87,11 @@ namespace Mapper.Tests
             dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
         }
 
+        public static (double, double) Point(MapWinGIS.Shape shape, int index)
+        {
+            double x = 0, y = 0;
+            shape.get_XY(index, ref x, ref y);
+            return (x, y);
+        }
     }
 }

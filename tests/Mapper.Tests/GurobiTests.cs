@@ -30,8 +30,8 @@ namespace Mapper.Tests
 
             int start = Enumerable.Range(0, centroids.NumShapes).Single(i => centroids.get_CellValue(2, i).ToString() == "221");
             Assert.Equal(2, tour.NumShapes);
-            Assert.Equal(ConcordeTests.Point(centroids.get_Shape(start), 0), ConcordeTests.Point(tour.get_Shape(0), 0));
-            Assert.Equal(ConcordeTests.Point(tour.get_Shape(0), 1), ConcordeTests.Point(tour.get_Shape(1), 0));
+            Assert.Equal(FormRunner.Point(centroids.get_Shape(start), 0), FormRunner.Point(tour.get_Shape(0), 0));
+            Assert.Equal(FormRunner.Point(tour.get_Shape(0), 1), FormRunner.Point(tour.get_Shape(1), 0));
             // Neighbouring centres lie 80 or 89 to 113 m apart, as in Distances.prn; the weighted
             // optimum takes three class-9 parcels of 0.64 ha, of which the two after 221 count.
             double[] metres = Enumerable.Range(0, 2).Select(i => Length(tour.get_Shape(i))).ToArray();
@@ -67,10 +67,10 @@ namespace Mapper.Tests
 
             // 221 to 229 is 80 m, 229 to 254 is 89 m: 169 / 5000. Pleasure counts 229 and 254.
             Assert.Equal(new[] { "Time: 0.0338, pleasure: 11.52" }, messages);
-            Func<int, (double, double)> centre = id => ConcordeTests.Point(centroids.get_Shape(id - 198), 0);
+            Func<int, (double, double)> centre = id => FormRunner.Point(centroids.get_Shape(id - 198), 0);
             Assert.Equal(2, tour.NumShapes);
             Assert.Equal(new[] { centre(221), centre(229), centre(229), centre(254) },
-                new[] { 0, 1 }.SelectMany(i => new[] { ConcordeTests.Point(tour.get_Shape(i), 0), ConcordeTests.Point(tour.get_Shape(i), 1) }));
+                new[] { 0, 1 }.SelectMany(i => new[] { FormRunner.Point(tour.get_Shape(i), 0), FormRunner.Point(tour.get_Shape(i), 1) }));
         }
 
         [Fact]
@@ -90,7 +90,7 @@ namespace Mapper.Tests
 
         private static double Length(Shape segment)
         {
-            (double x, double y) from = ConcordeTests.Point(segment, 0), to = ConcordeTests.Point(segment, 1);
+            (double x, double y) from = FormRunner.Point(segment, 0), to = FormRunner.Point(segment, 1);
             return Math.Sqrt(Math.Pow(to.x - from.x, 2) + Math.Pow(to.y - from.y, 2));
         }
 
