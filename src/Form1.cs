@@ -116,6 +116,7 @@ namespace Mapper
                 }
 
                 string text = reader.ReadToEnd();
+                reader.Close();
                 string[] lines = text.Split("\n".ToCharArray());
                 // Splits on '\n' only, so on CRLF files the last field keeps its '\r'; numeric
                 // parsing accepts it. Lines with an empty first field, such as the one after a
@@ -764,7 +765,7 @@ namespace Mapper
             // as an old route.
             if (axMap1.NumLayers > 2)
             {
-                for (int i = 2; i < axMap1.NumLayers; i++)
+                for (int i = axMap1.NumLayers - 1; i >= 2; i--)
                     axMap1.RemoveLayer(i);
             }
 
@@ -893,6 +894,8 @@ namespace Mapper
                     parentadjList.Add(aa1);
                 }
             }
+            file11.Close();
+            file12.Close();
             //here we generate the solution
             MapWinGIS.Shapefile shpfile = axMap1.get_Shapefile(1);
             MapWinGIS.Shape shpie = shpfile.get_Shape(0);
@@ -951,7 +954,7 @@ namespace Mapper
                 }
                 listCen[helper1].visited = true;
                 listCen[helper1].NeighborOrder = 1;
-                listCen[helper1].Route = listCen[0].HUG_ID.ToString();
+                listCen[helper1].Route = listCen[helper1].HUG_ID.ToString();
                 // Label-correcting search in rings: ring j expands nodes labelled j and labels
                 // improved neighbours j+1. Nodes more than 99 rings away, or unreachable, keep
                 // Distance 0.
@@ -1049,7 +1052,7 @@ namespace Mapper
 
                 if (axMap1.NumLayers > 2)
                 {
-                    for (int i = 2; i < axMap1.NumLayers; i++)
+                    for (int i = axMap1.NumLayers - 1; i >= 2; i--)
                         axMap1.RemoveLayer(i);
                 }
 
@@ -1219,7 +1222,7 @@ namespace Mapper
 
                 if (axMap1.NumLayers > 2)
                 {
-                    for (int i = 2; i < axMap1.NumLayers; i++)
+                    for (int i = axMap1.NumLayers - 1; i >= 2; i--)
                         axMap1.RemoveLayer(i);
                 }
 
@@ -1527,7 +1530,7 @@ namespace Mapper
 
                 if (axMap1.NumLayers > 2)
                 {
-                    for (int i = 2; i < axMap1.NumLayers; i++)
+                    for (int i = axMap1.NumLayers - 1; i >= 2; i--)
                         axMap1.RemoveLayer(i);
                 }
 
@@ -1646,6 +1649,8 @@ namespace Mapper
                     parentadjList.Add(aa1);
                 }
             }
+            file11.Close();
+            file12.Close();
             
             #endregion
             // Draws position i to i+1 for i = 1 … Count-1. With positions 1..N this gives N-1
@@ -1720,12 +1725,12 @@ namespace Mapper
                 shpfilex.set_ShapeCategory(r, 1);
             
             // Time is the summed arc distance divided by the constant used in the TimeLimit row.
-            // Example: 7500 gives 1.5.
-            if (ShowMessage) MessageBox.Show("Time: " + string.Format("{0:0.00}", (distance / 5000).ToString()) + ", pleasure: "+plea.ToString());
+            // Example: 7500 gives 1.50.
+            if (ShowMessage) MessageBox.Show("Time: " + string.Format("{0:0.00}", (distance / 5000)) + ", pleasure: "+plea.ToString());
             else
             {
                 // One tab-separated line per polygon amount: amount, time, landscape value.
-                string resultStr = kkk + " \t " + string.Format("{0:0.00}", (distance / 5000).ToString()) + " \t " + plea.ToString() + Environment.NewLine;
+                string resultStr = kkk + " \t " + string.Format("{0:0.00}", (distance / 5000)) + " \t " + plea.ToString() + Environment.NewLine;
                 File.AppendAllText(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/outputTotal.txt", resultStr);
             }
             }
@@ -1759,7 +1764,7 @@ namespace Mapper
             {
                 if (axMap1.NumLayers > 2)
                 {
-                    for (int i = 2; i < axMap1.NumLayers; i++)
+                    for (int i = axMap1.NumLayers - 1; i >= 2; i--)
                         axMap1.RemoveLayer(i);
 
 
@@ -1869,6 +1874,8 @@ namespace Mapper
                         parentadjList.Add(aa1);
                     }
                 }
+                file11.Close();
+                file12.Close();
                 #endregion
                 for (int i = 1; i < setOrder.Count; i++)
                 {
@@ -1934,7 +1941,7 @@ namespace Mapper
                 for (int r = 0; r < shpfilex.NumShapes; r++)
                     shpfilex.set_ShapeCategory(r, 1);
 
-                 MessageBox.Show("Time: " + string.Format("{0:0.00}", (distance / 5000).ToString()) + ", pleasure: " + plea.ToString());
+                 MessageBox.Show("Time: " + string.Format("{0:0.00}", (distance / 5000)) + ", pleasure: " + plea.ToString());
              }
         }
     }

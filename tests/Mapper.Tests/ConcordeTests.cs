@@ -40,6 +40,9 @@ namespace Mapper.Tests
             {
                 var map = FormRunner.Get<AxMap>(form, "axMap1");
                 centroids = map.get_Shapefile(1);
+                // Two routes left from earlier runs: every old route goes, whatever their number.
+                map.AddLayer(map.get_Shapefile(2), true);
+                map.AddLayer(map.get_Shapefile(2), true);
                 FormRunner.Get<Button>(form, button).PerformClick();
                 Assert.Equal(3, map.NumLayers);
                 tour = map.get_Shapefile(2);

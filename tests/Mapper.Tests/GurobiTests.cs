@@ -36,7 +36,7 @@ namespace Mapper.Tests
             // optimum takes three class-9 parcels of 0.64 ha, of which the two after 221 count.
             double[] metres = Enumerable.Range(0, 2).Select(i => Length(tour.get_Shape(i))).ToArray();
             Assert.All(metres, m => Assert.InRange(m, 80, 114));
-            Assert.Equal(new[] { "Time: " + (metres.Sum(m => Math.Round(m)) / 5000) + ", pleasure: 11.52" }, messages);
+            Assert.Equal(new[] { "Time: " + (metres.Sum(m => Math.Round(m)) / 5000).ToString("0.00") + ", pleasure: 11.52" }, messages);
         }
 
         [Fact]
@@ -44,8 +44,12 @@ namespace Mapper.Tests
         {
             List<string> messages = FormRunner.Run(form =>
             {
+                var map = FormRunner.Get<AxMap>(form, "axMap1");
+                // One route left from an earlier run; the batch leaves only its last amount's route.
+                map.AddLayer(map.get_Shapefile(2), true);
                 FormRunner.Get<ToolStripMenuItem>(form, "settingsToolStripMenuItem").PerformClick();
                 form.RunAshiFromTo(3, 5, false, false);
+                Assert.Equal(3, map.NumLayers);
             }, SetGurobi);
             Assert.Empty(messages);
             Assert.Equal(new[] { "3", "4", "5" }, File.ReadLines(FormRunner.Home + "outputTotal.txt").Select(l => l.Split('\t')[0].Trim()));
@@ -66,7 +70,7 @@ namespace Mapper.Tests
             }, dialog => Choose(dialog, file));
 
             // 221 to 229 is 80 m, 229 to 254 is 89 m: 169 / 5000. Pleasure counts 229 and 254.
-            Assert.Equal(new[] { "Time: 0.0338, pleasure: 11.52" }, messages);
+            Assert.Equal(new[] { "Time: 0.03, pleasure: 11.52" }, messages);
             Func<int, (double, double)> centre = id => FormRunner.Point(centroids.get_Shape(id - 198), 0);
             Assert.Equal(2, tour.NumShapes);
             Assert.Equal(new[] { centre(221), centre(229), centre(229), centre(254) },
