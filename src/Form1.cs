@@ -127,7 +127,7 @@ namespace Mapper
                     string[] temp = line.Split(delimiter.ToCharArray());
                     //add new row to dataset
                     if (temp[0] != "")
-                        ds.Tables[TableName].Rows.Add((object[])temp);
+                        ds.Tables[TableName].Rows.Add(temp);
                 }
 
                 return ds;
@@ -161,18 +161,14 @@ namespace Mapper
             cent.DefaultDrawingOptions.FillType = MapWinGIS.tkFillType.ftStandard;
             // Classifies on field 11, the same field later read as paisagem and tested for "9".
             // Category names are the field values, which the switch below relies on.
-            cent.Categories.Generate((object)11, MapWinGIS.tkClassificationType.ctUniqueValues, 10);
+            cent.Categories.Generate(11, MapWinGIS.tkClassificationType.ctUniqueValues, 10);
             cent.Categories.ApplyExpressions();
-
-            MapWinGIS.ColorScheme clrScheme = new MapWinGIS.ColorScheme();
 
             MapWinGIS.Utils util1 = new MapWinGIS.Utils();
             int k, l;
 
             for (k = 0; k < cent.Categories.Count; k++)
             {
-                var cat = cent.Categories[k];
-
                 // A category name that is not an integer throws here. Values outside 0 to 9 keep
                 // the default fill.
                 l = Convert.ToInt32(cent.Categories[k].Name);
@@ -320,7 +316,6 @@ namespace Mapper
             // axMap1_SelectBoxFinal.
             axMap1.SendSelectBoxFinal = true;
             axMap1.MapUnits = MapWinGIS.tkUnitsOfMeasure.umMeters;
-            double scale = axMap1.CurrentScale;
         }
 
         /// <summary>
@@ -728,12 +723,6 @@ namespace Mapper
                     p2.x = d1;
                     p2.y = d2;
                     polyglist.Add(p2);
-
-                    double x1, y1;
-                    x1 = 0;
-                    y1 = 0;
-                    shpie1.get_XY(0, ref x1, ref y1);
-                    shpie.Distance(shpie1);
                 }
             }
             //here its time to do the mathematic bitch
@@ -798,7 +787,6 @@ namespace Mapper
                 //then at last run through the polyglist with the values and generate the polyline layer
                 MapWinGIS.Shapefile shpfilex = new MapWinGIS.Shapefile();
                 shpfilex.CreateNew("", MapWinGIS.ShpfileType.SHP_POLYLINE);
-                Random rankR = new Random(DateTime.Now.Millisecond);
 
                 // Each result line starts at the next tour node, so consecutive start nodes give
                 // the segments. n edges give n-1 segments; the closing edge is not drawn but its
@@ -1082,7 +1070,6 @@ namespace Mapper
                 shpfilex.CreateNew("", MapWinGIS.ShpfileType.SHP_POLYLINE);
                 // The line pattern below draws an 8-pixel grey line under a 7-pixel yellow one,
                 // with an orange arrow every 32 pixels.
-                Random rank = new Random(DateTime.Now.Millisecond);
 
                 for (int i = 1; i < solorder.Count; i++)
                 {
@@ -1172,12 +1159,6 @@ namespace Mapper
                     p2.x = d1;
                     p2.y = d2;
                     polyglist.Add(p2);
-
-                    double x1, y1;
-                    x1 = 0;
-                    y1 = 0;
-                    shpie1.get_XY(0, ref x1, ref y1);
-                    shpie.Distance(shpie1);
                 }
             }
             //here its time to do the mathematic bitch
@@ -1250,7 +1231,6 @@ namespace Mapper
                 //then at last run through the polyglist with the values and generate the polyline layer
                 MapWinGIS.Shapefile shpfilex = new MapWinGIS.Shapefile();
                 shpfilex.CreateNew("", MapWinGIS.ShpfileType.SHP_POLYLINE);
-                Random rank = new Random(DateTime.Now.Millisecond);
 
                 for (int i = 1; i < solorder.Count; i++)
                 {
@@ -1307,10 +1287,8 @@ namespace Mapper
 
         private void button5_Click(object sender, EventArgs e)
         {
-            int StartFrom = 26;
-            StartFrom = Convert.ToInt32(numericUpDown1.Value);
-            bool weight = false;
-            if (checkBox1.Checked) weight = true;
+            int StartFrom = Convert.ToInt32(numericUpDown1.Value);
+            bool weight = checkBox1.Checked;
             // A single run at the amount set in the spinner.
             RunAshiFromTo(StartFrom,StartFrom,true,weight);
         }
@@ -1337,8 +1315,7 @@ namespace Mapper
                 Boolean WithDiagram = true;
                 double speed = 1;
 
-                DataSet ds = new DataSet();
-                ds.Clear();
+                DataSet ds;
                 if (WithDiagram)
                 {
                     ds = TextToDataSet.Convert("data/Values.prn", "MyNewTable", ",");
@@ -1347,8 +1324,7 @@ namespace Mapper
                 {
                     ds = TextToDataSet.Convert("c:\\temp\\mywork\\optimizerC#\\Optimizer\\data\\NegativeValues.prn", "MyNewTable", ",");
                 }
-                string newconstraint = "";
-                newconstraint = "Maximize" + Environment.NewLine;
+                string newconstraint = "Maximize" + Environment.NewLine;
 
                 foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
                 {
@@ -1407,14 +1383,13 @@ namespace Mapper
                         line1 = line1.Remove(line1.Length - 1);
                         string[] spl = line.Split(',');
                         string[] spl1 = line1.Split(',');
-                        string a1 = "", a2 = "",a3="",a4="",a5="";
+                        string a2 = "",a3="",a4="",a5="";
                         for (int i = 1; i <= spl.Count()-1;i++)
                         {
                             string m = "Y" + spl[0] + "_" + spl[i];
                             conlist.Add(m);
                             string m1 = "Y" + spl[i] + "_" + spl[0];
                             conlist1.Add(m1);
-                            a1 = a1 + m + " + ";
                             a2 = a2 + m + " + ";
                             a3 = a3 + m1 + " + ";
                             // Forbids using both directions of one adjacency, so the tour cannot
@@ -1448,8 +1423,6 @@ namespace Mapper
                             }
 
                         }
-                        a1 = a1.Remove(a1.Length - 3);
-                        a1 = a1 + " = 1";
                         a2 = a2.Remove(a2.Length - 3);
                         a3 = a3.Remove(a3.Length - 3);
 
@@ -1568,7 +1541,6 @@ namespace Mapper
 
                 //open the original hugs
                 MapWinGIS.Shapefile shpfile = axMap1.get_Shapefile(1);
-                MapWinGIS.Shape shpiex = shpfile.get_Shape(SelectedHUG_ID);
                 polyglist.Clear();
                 for (int i = 0; i < shpfile.NumShapes; i++)
                 {
@@ -1585,12 +1557,6 @@ namespace Mapper
                     p2.x = d1;
                     p2.y = d2;
                     polyglist.Add(p2);
-
-                    double x1, y1;
-                    x1 = 0;
-                    y1 = 0;
-                    shpie1.get_XY(0, ref x1, ref y1);
-                    shpiex.Distance(shpie1);
                 }
 
                 for (int j = 0; j < setOrder.Count; j++)
@@ -1610,7 +1576,6 @@ namespace Mapper
                 //then at last run through the polyglist with the values and generate the polyline layer
                 MapWinGIS.Shapefile shpfilex = new MapWinGIS.Shapefile();
                 shpfilex.CreateNew("", MapWinGIS.ShpfileType.SHP_POLYLINE);
-                Random rank = new Random(DateTime.Now.Millisecond);
 
             // Sorted by tour position. The segment loop still finds each position by value, not by
             // index.
@@ -1752,8 +1717,7 @@ namespace Mapper
 
         private void goFrom3To33ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool weight = false;
-            if (checkBox1.Checked) weight = true;
+            bool weight = checkBox1.Checked;
             // Batch run over amounts 3 to 50 with no message boxes; results go to outputTotal.txt.
             RunAshiFromTo(3, 50, false,weight);
         }
@@ -1798,7 +1762,6 @@ namespace Mapper
 
                 //open the original hugs
                 MapWinGIS.Shapefile shpfile = axMap1.get_Shapefile(1);
-                MapWinGIS.Shape shpiex = shpfile.get_Shape(SelectedHUG_ID);
                 polyglist.Clear();
                 for (int i = 0; i < shpfile.NumShapes; i++)
                 {
@@ -1815,12 +1778,6 @@ namespace Mapper
                     p2.x = d1;
                     p2.y = d2;
                     polyglist.Add(p2);
-
-                    double x1, y1;
-                    x1 = 0;
-                    y1 = 0;
-                    shpie1.get_XY(0, ref x1, ref y1);
-                    shpiex.Distance(shpie1);
                 }
 
                 for (int j = 0; j < setOrder.Count; j++)
@@ -1840,7 +1797,6 @@ namespace Mapper
                 //then at last run through the polyglist with the values and generate the polyline layer
                 MapWinGIS.Shapefile shpfilex = new MapWinGIS.Shapefile();
                 shpfilex.CreateNew("", MapWinGIS.ShpfileType.SHP_POLYLINE);
-                Random rank = new Random(DateTime.Now.Millisecond);
 
                 setOrder = setOrder.OrderBy(x => x.ORDER_ID).ToList();
                 double distance = 0;

@@ -51,9 +51,6 @@ namespace AxMapWinGIS
         public tkUnitsOfMeasure MapUnits { get; set; }
         public int NumLayers => map.Layers.Count;
 
-        /// <summary>The scale 1:n of the view, for a screen of 96 pixels an inch.</summary>
-        public double CurrentScale => 96 / 0.0254 / Transform(out _, out _, out _);
-
         public void BeginInit()
         {
         }

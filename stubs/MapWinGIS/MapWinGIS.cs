@@ -74,11 +74,6 @@ namespace MapWinGIS
             return true;
         }
 
-        public double Distance(Shape shape)
-        {
-            return ToGeometry().Distance(shape.ToGeometry());
-        }
-
         /// <summary>The box around the shape's points.</summary>
         internal Envelope Bounds()
         {
@@ -86,15 +81,6 @@ namespace MapWinGIS
             foreach (Point p in Points)
                 bounds.ExpandToInclude(p.x, p.y);
             return bounds;
-        }
-
-        internal Geometry ToGeometry()
-        {
-            var factory = GeometryFactory.Default;
-            Coordinate[] coordinates = Points.Select(p => new Coordinate(p.x, p.y)).ToArray();
-            if (coordinates.Length == 1) return factory.CreatePoint(coordinates[0]);
-            if (Type == ShpfileType.SHP_POLYGON) return factory.CreatePolygon(coordinates);
-            return factory.CreateLineString(coordinates);
         }
     }
 
@@ -114,10 +100,6 @@ namespace MapWinGIS
         {
             return (uint)Color.FromName(name.ToString()).ToArgb();
         }
-    }
-
-    public class ColorScheme
-    {
     }
 
     public class LineSegment
@@ -183,9 +165,9 @@ namespace MapWinGIS
         }
 
         /// <summary>One category per distinct value of the field, named by the value.</summary>
-        public bool Generate(object fieldIndex, tkClassificationType classificationType, int numClasses)
+        public bool Generate(int fieldIndex, tkClassificationType classificationType, int numClasses)
         {
-            field = Convert.ToInt32(fieldIndex);
+            field = fieldIndex;
             categories.Clear();
             var values = shapefile.Records.Select(r => r.Values[field]).Distinct().OrderBy(v => v);
             foreach (object value in values)
