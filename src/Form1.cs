@@ -628,9 +628,9 @@ namespace Mapper
         #endregion Windows Form Designer generated code
 
         /// <summary>
-        /// Used as a shape index, not a HUG_ID value; it stays 0 unless set elsewhere.
+        /// A shape index in layer 1, not a HUG_ID value; it stays 0 unless set elsewhere.
         /// </summary>
-        public int SelectedHUG_ID;
+        public int SelectedShapeIndex;
 
         private void button1_Click(object sender, EventArgs e)
         {
@@ -691,7 +691,7 @@ namespace Mapper
             //here we will formulate the mathematics
             //based on the selected polygon
             MapWinGIS.Shapefile shpfile = axMap1.get_Shapefile(1);
-            MapWinGIS.Shape shpie = shpfile.get_Shape(SelectedHUG_ID);
+            MapWinGIS.Shape shpie = shpfile.get_Shape(SelectedShapeIndex);
             int neworder = 0;
             polyglist.Clear();
             Poly p1 = new Poly();
@@ -1127,7 +1127,7 @@ namespace Mapper
             //here we will formulate the mathematics
             //based on the selected polygon
             MapWinGIS.Shapefile shpfile = axMap1.get_Shapefile(1);
-            MapWinGIS.Shape shpie = shpfile.get_Shape(SelectedHUG_ID);
+            MapWinGIS.Shape shpie = shpfile.get_Shape(SelectedShapeIndex);
             int neworder = 0;
             polyglist.Clear();
             Poly p1 = new Poly();
@@ -1631,8 +1631,8 @@ namespace Mapper
 
                int order1 = i;
                 int order2 = i + 1;
-            int idx1 = 0;
-            int idx2 = 0;
+            int fromId = 0;
+            int toId = 0;
             MapWinGIS.Point pnt = new MapWinGIS.Point();
             MapWinGIS.Point pnt1 = new MapWinGIS.Point();
             for (int l = 0; l < setOrder.Count; l++)
@@ -1643,7 +1643,7 @@ namespace Mapper
                     pnt.y = setOrder[l].y;
                     int ix = shpx.numPoints;
                     shpx.InsertPoint(pnt, ref ix);
-                    idx1 = setOrder[l].HUG_ID;
+                    fromId = setOrder[l].HUG_ID;
                 }
                 if (setOrder[l].ORDER_ID == order2)
                 {
@@ -1651,17 +1651,17 @@ namespace Mapper
                     pnt1.y = setOrder[l].y;
                     int ix1 = shpx.numPoints;
                     shpx.InsertPoint(pnt1, ref ix1);
-                    idx2 = setOrder[l].HUG_ID;
+                    toId = setOrder[l].HUG_ID;
                 }
             }
 
-            // Counts only a directed entry from idx1 to idx2 in AdjList.prn. A pair with no entry
+            // Counts only a directed entry from fromId to toId in AdjList.prn. A pair with no entry
             // in that direction adds 0 to the time.
-            foreach (AAdjacency paag in parentadjList)
+            foreach (AAdjacency arc in parentadjList)
             {
-                if (paag.Current == idx1 && paag.Adjacent == idx2)
+                if (arc.Current == fromId && arc.Adjacent == toId)
                 {
-                    distance = distance + paag.Distance;
+                    distance = distance + arc.Distance;
                 }
             }
 
@@ -1842,8 +1842,8 @@ namespace Mapper
 
                     int order1 = i;
                     int order2 = i + 1;
-                    int idx1 = 0;
-                    int idx2 = 0;
+                    int fromId = 0;
+                    int toId = 0;
                     MapWinGIS.Point pnt = new MapWinGIS.Point();
                     MapWinGIS.Point pnt1 = new MapWinGIS.Point();
                     for (int l = 0; l < setOrder.Count; l++)
@@ -1854,7 +1854,7 @@ namespace Mapper
                             pnt.y = setOrder[l].y;
                             int ix = shpx.numPoints;
                             shpx.InsertPoint(pnt, ref ix);
-                            idx1 = setOrder[l].HUG_ID;
+                            fromId = setOrder[l].HUG_ID;
                         }
                         if (setOrder[l].ORDER_ID == order2)
                         {
@@ -1862,14 +1862,14 @@ namespace Mapper
                             pnt1.y = setOrder[l].y;
                             int ix1 = shpx.numPoints;
                             shpx.InsertPoint(pnt1, ref ix1);
-                            idx2 = setOrder[l].HUG_ID;
+                            toId = setOrder[l].HUG_ID;
                         }
                     }
-                    foreach (AAdjacency paag in parentadjList)
+                    foreach (AAdjacency arc in parentadjList)
                     {
-                        if (paag.Current == idx1 && paag.Adjacent == idx2)
+                        if (arc.Current == fromId && arc.Adjacent == toId)
                         {
-                            distance = distance + paag.Distance;
+                            distance = distance + arc.Distance;
                         }
                     }
 
