@@ -851,30 +851,30 @@ namespace Mapper
             //here we will formulate the mathematics
             //based on the selected polygon
             List<AAdjacency> parentadjList = new List<AAdjacency>();
-            StreamReader file11 = new StreamReader ("data/AdjList.prn");
-            StreamReader file12 = new StreamReader("data/Distances.prn");
+            StreamReader adjFile = new StreamReader ("data/AdjList.prn");
+            StreamReader distFile = new StreamReader("data/Distances.prn");
             polyglist.Clear();
             
 
-            while (!file11.EndOfStream)
+            while (!adjFile.EndOfStream)
             {
                 //line parent adjacents 
-                string lineaaa = file11.ReadLine();
-                string[] valuesaaa = lineaaa.Split(' ', ':',',','\t');
+                string adjLine = adjFile.ReadLine();
+                string[] adjValues = adjLine.Split(' ', ':',',','\t');
 
                 //line with distances
-                string lineaba = file12.ReadLine();
-                string[] valuesaba = lineaba.Split(' ', ':', ',', '\t');
+                string distLine = distFile.ReadLine();
+                string[] distValues = distLine.Split(' ', ':', ',', '\t');
 
                 // AdjList.prn and Distances.prn are read in step: field i of one line pairs with
                 // field i of the other. Field 0 is the parent id. The last field is skipped, so
                 // each line must end with a separator or its last neighbour is lost.
-                int parent = Convert.ToInt32(valuesaaa[0]);
+                int parent = Convert.ToInt32(adjValues[0]);
                 //after the first because it is parent id
-                for (int i = 1; i < valuesaaa.Count() - 1; i++)
+                for (int i = 1; i < adjValues.Count() - 1; i++)
                 {
-                    int adj = Convert.ToInt32(valuesaaa[i]);
-                    double dis = Convert.ToDouble(valuesaba[i]);
+                    int adj = Convert.ToInt32(adjValues[i]);
+                    double dis = Convert.ToDouble(distValues[i]);
                     AAdjacency aa1 = new AAdjacency();
                     aa1.Current = parent;
                     aa1.Adjacent = adj;
@@ -882,8 +882,8 @@ namespace Mapper
                     parentadjList.Add(aa1);
                 }
             }
-            file11.Close();
-            file12.Close();
+            adjFile.Close();
+            distFile.Close();
             //here we generate the solution
             MapWinGIS.Shapefile shpfile = axMap1.get_Shapefile(1);
             MapWinGIS.Shape shpie = shpfile.get_Shape(0);
@@ -1363,18 +1363,18 @@ namespace Mapper
                 newconstraint = newconstraint + " =  " + Convert.ToString(Number)+ Environment.NewLine; 
                 constr++;
                 //file in which we store the variables
-                string fileaa = "data/AdjList.prn";
-                string fileab = "data/Distances.prn";
+                string adjPath = "data/AdjList.prn";
+                string distPath = "data/Distances.prn";
                 List<string> conlist = new List<string>();
                 List<string> conlist1 = new List<string>();
-                StreamReader fileint1 = new StreamReader(fileab);
+                StreamReader distReader = new StreamReader(distPath);
                 String adj="";
-                using (StreamReader fileint = new StreamReader(fileaa))
+                using (StreamReader adjReader = new StreamReader(adjPath))
                 {
                     String line;
-                    while ((line = fileint.ReadLine()) != null)
+                    while ((line = adjReader.ReadLine()) != null)
                     {
-                        String line1 = fileint1.ReadLine();
+                        String line1 = distReader.ReadLine();
                         // Drops the last character of each line, so each line in both files must
                         // end with exactly one trailing separator. An empty line makes Remove
                         // throw. Both files are read in step and must have the same number of
@@ -1435,7 +1435,7 @@ namespace Mapper
                         constr++;
                     }
                 }
-                fileint1.Close();
+                distReader.Close();
 
                 //constraint for distance (minutes) from first to last nodes
 
@@ -1585,28 +1585,28 @@ namespace Mapper
             #region ShortestPath
 
             List<AAdjacency> parentadjList = new List<AAdjacency>();
-            StreamReader file11 = new StreamReader("data/AdjList.prn");
-            StreamReader file12 = new StreamReader("data/Distances.prn");
+            StreamReader adjFile = new StreamReader("data/AdjList.prn");
+            StreamReader distFile = new StreamReader("data/Distances.prn");
             // setOrder already holds its own copies of x, y, paisagem and area, so clearing the
             // shared list does not affect the drawing below.
             polyglist.Clear();
 
-            while (!file11.EndOfStream)
+            while (!adjFile.EndOfStream)
             {
                 //line parent adjacents 
-                string lineaaa = file11.ReadLine();
-                string[] valuesaaa = lineaaa.Split(' ', ':', ',', '\t');
+                string adjLine = adjFile.ReadLine();
+                string[] adjValues = adjLine.Split(' ', ':', ',', '\t');
 
                 //line with distances
-                string lineaba = file12.ReadLine();
-                string[] valuesaba = lineaba.Split(' ', ':', ',', '\t');
+                string distLine = distFile.ReadLine();
+                string[] distValues = distLine.Split(' ', ':', ',', '\t');
 
-                int parent = Convert.ToInt32(valuesaaa[0]);
+                int parent = Convert.ToInt32(adjValues[0]);
                 //after the first because it is parent id
-                for (int i = 1; i < valuesaaa.Count() - 1; i++)
+                for (int i = 1; i < adjValues.Count() - 1; i++)
                 {
-                    int adjacent = Convert.ToInt32(valuesaaa[i]);
-                    double dis = Convert.ToDouble(valuesaba[i]);
+                    int adjacent = Convert.ToInt32(adjValues[i]);
+                    double dis = Convert.ToDouble(distValues[i]);
                     AAdjacency aa1 = new AAdjacency();
                     aa1.Current = parent;
                     aa1.Adjacent = adjacent;
@@ -1614,8 +1614,8 @@ namespace Mapper
                     parentadjList.Add(aa1);
                 }
             }
-            file11.Close();
-            file12.Close();
+            adjFile.Close();
+            distFile.Close();
             
             #endregion
             // Draws position i to i+1 for i = 1 … Count-1. With positions 1..N this gives N-1
@@ -1803,26 +1803,26 @@ namespace Mapper
                 double plea = 0;
                 #region Distances
                 List<AAdjacency> parentadjList = new List<AAdjacency>();
-                StreamReader file11 = new StreamReader("data/AdjList.prn");
-                StreamReader file12 = new StreamReader("data/Distances.prn");
+                StreamReader adjFile = new StreamReader("data/AdjList.prn");
+                StreamReader distFile = new StreamReader("data/Distances.prn");
                 polyglist.Clear();
 
-                while (!file11.EndOfStream)
+                while (!adjFile.EndOfStream)
                 {
                     //line parent adjacents 
-                    string lineaaa = file11.ReadLine();
-                    string[] valuesaaa = lineaaa.Split(' ', ':', ',', '\t');
+                    string adjLine = adjFile.ReadLine();
+                    string[] adjValues = adjLine.Split(' ', ':', ',', '\t');
 
                     //line with distances
-                    string lineaba = file12.ReadLine();
-                    string[] valuesaba = lineaba.Split(' ', ':', ',', '\t');
+                    string distLine = distFile.ReadLine();
+                    string[] distValues = distLine.Split(' ', ':', ',', '\t');
 
-                    int parent = Convert.ToInt32(valuesaaa[0]);
+                    int parent = Convert.ToInt32(adjValues[0]);
                     //after the first because it is parent id
-                    for (int pi = 1; pi < valuesaaa.Count() - 1; pi++)
+                    for (int pi = 1; pi < adjValues.Count() - 1; pi++)
                     {
-                        int adj = Convert.ToInt32(valuesaaa[pi]);
-                        double dis = Convert.ToDouble(valuesaba[pi]);
+                        int adj = Convert.ToInt32(adjValues[pi]);
+                        double dis = Convert.ToDouble(distValues[pi]);
                         AAdjacency aa1 = new AAdjacency();
                         aa1.Current = parent;
                         aa1.Adjacent = adj;
@@ -1830,8 +1830,8 @@ namespace Mapper
                         parentadjList.Add(aa1);
                     }
                 }
-                file11.Close();
-                file12.Close();
+                adjFile.Close();
+                distFile.Close();
                 #endregion
                 for (int i = 1; i < setOrder.Count; i++)
                 {
