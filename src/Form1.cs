@@ -920,7 +920,7 @@ namespace Mapper
                 }
             }
 
-            List<String> dztk = new List<String>();
+            List<String> matrixRows = new List<String>();
 
             for(int w = 0; w < polyglist.Count; w++)
             {
@@ -935,14 +935,14 @@ namespace Mapper
                     cen1.NeighborOrder = 0;
                     listCen.Add(cen1);
                 }
-                int helper1=0;
+                int sourceIndex=0;
                 for (int k = 0; k < listCen.Count; k++)
                 {
-                    if (listCen[k].HUG_ID == polyglist[w].HUG_ID) helper1 = k;
+                    if (listCen[k].HUG_ID == polyglist[w].HUG_ID) sourceIndex = k;
                 }
-                listCen[helper1].visited = true;
-                listCen[helper1].NeighborOrder = 1;
-                listCen[helper1].Route = listCen[helper1].HUG_ID.ToString();
+                listCen[sourceIndex].visited = true;
+                listCen[sourceIndex].NeighborOrder = 1;
+                listCen[sourceIndex].Route = listCen[sourceIndex].HUG_ID.ToString();
                 // Label-correcting search in rings: ring j expands nodes labelled j and labels
                 // improved neighbours j+1. Nodes more than 99 rings away, or unreachable, keep
                 // Distance 0.
@@ -1004,7 +1004,7 @@ namespace Mapper
                 }
 
             }
-                dztk.Add(dist);
+                matrixRows.Add(dist);
 
 
                 // Overwritten on each source pass, so it ends up holding only the last source's
@@ -1027,9 +1027,9 @@ namespace Mapper
                 // polyglist order.
                 file1.WriteLine("EDGE_WEIGHT_FORMAT : FULL_MATRIX");
                 file1.WriteLine("EDGE_WEIGHT_SECTION");
-                foreach (string hullaballa in dztk)
+                foreach (string row in matrixRows)
                 {
-                    file1.WriteLine(hullaballa);
+                    file1.WriteLine(row);
                 }
                 file1.WriteLine("EOF");
                 file1.Close();
@@ -1163,15 +1163,15 @@ namespace Mapper
             }
             //here its time to do the mathematic bitch
 
-            for (int asd = 1; asd < polyglist.Count; asd++)
+            for (int dropped = 1; dropped < polyglist.Count; dropped++)
             {
-                // Polygon asd is dropped; index 0, the start, is never dropped. There is one
+                // Index dropped is left out; index 0, the start, is never dropped. There is one
                 // solver run and one message per dropped polygon, and each pass replaces the drawn
                 // route.
                 List<Poly> worklist = new List<Poly>();
                 for (int j = 0; j < polyglist.Count; j++)
                 {
-                    if (j != asd)
+                    if (j != dropped)
                         worklist.Add(polyglist[j]);
                 }
 
@@ -1305,11 +1305,9 @@ namespace Mapper
             // this call remain.
             File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/outputTotal.txt", string.Empty);
 
-            for (int kkk = startAmount; kkk <= endAmount; kkk++)
+            for (int Number = startAmount; Number <= endAmount; Number++)
             {
                 // Number is the polygon count for this pass; MaxId is the id pinned at position 1.
-                int Number = 26;
-                Number = kkk;
                 int MaxId = 221;
 
                 Boolean WithDiagram = true;
@@ -1383,19 +1381,19 @@ namespace Mapper
                         line1 = line1.Remove(line1.Length - 1);
                         string[] spl = line.Split(',');
                         string[] spl1 = line1.Split(',');
-                        string a2 = "",a3="",a4="",a5="";
+                        string outArcs = "",inArcs="",pairRow="",orderRow="";
                         for (int i = 1; i <= spl.Count()-1;i++)
                         {
                             string m = "Y" + spl[0] + "_" + spl[i];
                             conlist.Add(m);
                             string m1 = "Y" + spl[i] + "_" + spl[0];
                             conlist1.Add(m1);
-                            a2 = a2 + m + " + ";
-                            a3 = a3 + m1 + " + ";
+                            outArcs = outArcs + m + " + ";
+                            inArcs = inArcs + m1 + " + ";
                             // Forbids using both directions of one adjacency, so the tour cannot
                             // go out to a polygon and straight back.
-                            a4 = m + " + " + m1 + " <= 1";
-                            newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + a4 + Environment.NewLine;
+                            pairRow = m + " + " + m1 + " <= 1";
+                            newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + pairRow + Environment.NewLine;
                             constr++;
 
                             adj = adj + spl1[i] + " " + m + " + ";
@@ -1407,8 +1405,8 @@ namespace Mapper
                                 // MaxId get no ordering and the tour can close back on the node
                                 // fixed at position 1. Arcs leaving MaxId get the ordering, once
                                 // from each end's line.
-                                a5 = "U_" + spl[i] + " - U_" + spl[0] + " + " + Convert.ToString(Number)+" "+m1+" <= " + Convert.ToString(Number-1);
-                                newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + a5 + Environment.NewLine;
+                                orderRow = "U_" + spl[i] + " - U_" + spl[0] + " + " + Convert.ToString(Number)+" "+m1+" <= " + Convert.ToString(Number-1);
+                                newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + orderRow + Environment.NewLine;
                                 constr++;
                             }
                             else
@@ -1417,21 +1415,21 @@ namespace Mapper
                                 // it reads U_from - U_to + 20 <= 19, so U_to >= U_from + 1. This
                                 // numbers the chosen polygons 1, 2, 3 along the tour and rules out
                                 // subtours that do not pass MaxId.
-                                a5 = "U_" + spl[0] + " - U_" + spl[i] + " + " + Convert.ToString(Number) + " " + m + " <= " + Convert.ToString(Number - 1);
-                                newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + a5 + Environment.NewLine;
+                                orderRow = "U_" + spl[0] + " - U_" + spl[i] + " + " + Convert.ToString(Number) + " " + m + " <= " + Convert.ToString(Number - 1);
+                                newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + orderRow + Environment.NewLine;
                                 constr++;
                             }
 
                         }
-                        a2 = a2.Remove(a2.Length - 3);
-                        a3 = a3.Remove(a3.Length - 3);
+                        outArcs = outArcs.Remove(outArcs.Length - 3);
+                        inArcs = inArcs.Remove(inArcs.Length - 3);
 
                         // Out-degree rule: the arcs leaving this polygon add up to its x, so a
                         // chosen polygon has exactly one successor and an unchosen one has none.
-                        newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + a2 + " - x" + spl[0] + " = 0 " + Environment.NewLine;
+                        newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + outArcs + " - x" + spl[0] + " = 0 " + Environment.NewLine;
                         constr++;
                         // In-degree rule, the same as above for arcs entering this polygon.
-                        newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + a3 + " - x" + spl[0] + " = 0 " + Environment.NewLine;
+                        newconstraint = newconstraint + "R" + Convert.ToString(constr) + ":  " + inArcs + " - x" + spl[0] + " = 0 " + Environment.NewLine;
                         constr++;
                     }
                 }
@@ -1498,7 +1496,7 @@ namespace Mapper
                 string parameters = Properties.Settings.Default.Gurobi;
                 // The solver executable and thread count come from the saved settings. A separate
                 // result file is written per amount so batch runs keep every solution.
-                Process pr = Process.Start(parameters, "Threads=" + Properties.Settings.Default.Cores.ToString() + " ResultFile=\"" + Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/riesko" + kkk + ".sol\" \"" + Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/dzig.lp\"");
+                Process pr = Process.Start(parameters, "Threads=" + Properties.Settings.Default.Cores.ToString() + " ResultFile=\"" + Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/riesko" + Number + ".sol\" \"" + Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/dzig.lp\"");
                 pr.WaitForExit();
 
                 if (axMap1.NumLayers > 2)
@@ -1510,7 +1508,7 @@ namespace Mapper
                 axMap1.Redraw();
 
 
-                StreamReader route = new StreamReader(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper//riesko"+ kkk + ".sol");
+                StreamReader route = new StreamReader(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper//riesko"+ Number + ".sol");
                 route.ReadLine();
                 List<Poly> setOrder = new List<Poly>();
 
@@ -1695,7 +1693,7 @@ namespace Mapper
             else
             {
                 // One tab-separated line per polygon amount: amount, time, landscape value.
-                string resultStr = kkk + " \t " + string.Format("{0:0.00}", (distance / 5000)) + " \t " + plea.ToString() + Environment.NewLine;
+                string resultStr = Number + " \t " + string.Format("{0:0.00}", (distance / 5000)) + " \t " + plea.ToString() + Environment.NewLine;
                 File.AppendAllText(Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/RouteMapper/outputTotal.txt", resultStr);
             }
             }
