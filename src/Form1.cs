@@ -1308,7 +1308,7 @@ namespace Mapper
             for (int Number = startAmount; Number <= endAmount; Number++)
             {
                 // Number is the polygon count for this pass; MaxId is the id pinned at position 1.
-                int MaxId = 221;
+                int MaxId = Properties.Settings.Default.startID;
 
                 Boolean WithDiagram = true;
                 double speed = 1;
