@@ -1580,7 +1580,7 @@ namespace Mapper
             setOrder = setOrder.OrderBy(x => x.ORDER_ID).ToList();
                 double distance = 0;
             double plea = 0;
-            #region ShortestPath
+            #region Distances
 
             List<AAdjacency> parentadjList = new List<AAdjacency>();
             StreamReader adjFile = new StreamReader("data/AdjList.prn");
